@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+public class BackFromAbout : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Android's back button reads as Escape. Time scale is restored so a paused game never
+        // carries into the menu.
+        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        {
+            int scene = SceneManager.GetActiveScene().buildIndex;
+            SceneManager.LoadScene("MenuScene");
+            Time.timeScale = 1;
+        }
+    }
+
+}

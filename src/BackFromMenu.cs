@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class BackFromMenu : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+    
+    // Update is called once per frame
+    void Update()
+    {
+        // On this screen the back button quits the app instead of changing scene.
+        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
+
+        StartCoroutine(WaitForIt(1.0f));
+
+    }
+
+    /// <summary>
+    /// Reloads MenuScene after waitTime scaled seconds. It is started again from every Update.
+    /// </summary>
+    System.Collections.IEnumerator WaitForIt(float waitTime)
+    {
+        yield return new WaitForSeconds(waitTime);
+        int scene = SceneManager.GetActiveScene().buildIndex;
+        SceneManager.LoadScene("MenuScene");
+        Time.timeScale = 1;
+    }
+
+}
