@@ -19,8 +19,8 @@ public class paddleScript : MonoBehaviour
 
     private void Awake()
     {
-        // Always true, so touch input is used and the keyboard branch never runs.
-        currentPlatformAndroid = true;
+        // Touch input on Android; the Horizontal axis everywhere else.
+        currentPlatformAndroid = Application.platform == RuntimePlatform.Android;
     }
 
     void Start()
