@@ -51,7 +51,7 @@ public static class Program
         Debug.Log(scoreText.text);
         Run(Scenes.Frame);
         Debug.Log(GameObject.Find("FinalScore").GetComponent<Text>().text);
-        Run(3f);
+        Run(3.1f);
 
         Ui.LoadLevel1();
         Run(2 * Scenes.Frame);
