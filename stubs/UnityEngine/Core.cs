@@ -118,7 +118,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        internal bool awoken, started;
+        internal bool started;
 
         public void StartCoroutine(IEnumerator routine)
         {
@@ -180,9 +180,8 @@ namespace UnityEngine
             float scaled = deltaTime * Time.timeScale;
             clock += scaled;
             List<MonoBehaviour> waking = Behaviours().Where(b => !b.started).ToList();
-            foreach (MonoBehaviour b in waking.Where(b => !b.awoken))
+            foreach (MonoBehaviour b in waking)
             {
-                b.awoken = true;
                 b.Send("Awake");
             }
             foreach (MonoBehaviour b in waking)
