@@ -53,7 +53,7 @@ public static class Program
         Debug.Log(GameObject.Find("FinalScore").GetComponent<Text>().text);
         Run(3.1f);
 
-        Ui.LoadLevel1();
+        Ui.LoadLevel2();
         Run(2 * Scenes.Frame);
         ball = GameObject.Find("Ball");
         ball.GetComponent<BallScript>().ControlTheBall();

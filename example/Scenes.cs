@@ -21,6 +21,7 @@ public static class Scenes
     public static void Start(string first)
     {
         Engine.Reset();
+        UiManager.level2Unlocked = false;
         SceneManager.scenesInBuild = Build;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -69,10 +70,6 @@ public static class Scenes
         Set(ui, "PauseButtonOn", new Sprite { name = "PauseButtonOn" });
         Set(ui, "PauseButtonOff", new Sprite { name = "PauseButtonOff" });
 
-        if (scene == "AllLevels" || scene.StartsWith("level"))
-        {
-            Add<Image>("Image", new GameObject("Level2Button"));
-        }
         if (scene.StartsWith("level"))
         {
             ui.nextLevel = "Level" + scene.Substring(5) + "Complete";
@@ -89,11 +86,13 @@ public static class Scenes
                 Add<BackFromMenu>("Back");
                 break;
             case "MenuScene":
+                Add<BackFromMenu>("Back");
                 audioManagerScript music = Add<audioManagerScript>("Music");
                 Set(music, "musicSource", music.gameObject.AddComponent<AudioSource>());
                 Set(music, "musicSlider", slider);
                 break;
             case "AllLevels":
+                Add<Image>("Image", new GameObject("Level2Button"));
                 Add<BackFromAllLevels>("Back");
                 break;
             case "About":

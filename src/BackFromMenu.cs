@@ -18,12 +18,17 @@ public class BackFromMenu : MonoBehaviour
             Application.Quit();
         }
 
-        StartCoroutine(WaitForIt(1.0f));
+        // MenuScene itself does not reload: only another screen moves on to it.
+        if (SceneManager.GetActiveScene().name != "MenuScene")
+        {
+            StartCoroutine(WaitForIt(1.0f));
+        }
 
     }
 
     /// <summary>
-    /// Reloads MenuScene after waitTime scaled seconds. It is started again from every Update.
+    /// Loads MenuScene after waitTime scaled seconds. It is started again from every Update off
+    /// MenuScene.
     /// </summary>
     System.Collections.IEnumerator WaitForIt(float waitTime)
     {

@@ -36,6 +36,12 @@ public class UiManager : MonoBehaviour
     /// Passed to Advertisement.Initialize in Start.
     /// </summary>
     string gameId = "YOUR_GAME_ID";
+
+    /// <summary>
+    /// Static, as score's fields are, so the level list still knows after a scene load that a level
+    /// was completed.
+    /// </summary>
+    public static bool level2Unlocked;
   
 
     // Use this for initialization
@@ -48,6 +54,14 @@ public class UiManager : MonoBehaviour
         // Runs in every scene that holds a UiManager.
         Advertisement.Initialize(gameId);
         gameOver = false;
+
+        // Level2Button is in the level list only, which hides its lock once a level is complete.
+        GameObject lockedlevel = GameObject.Find("Level2Button");
+        if (level2Unlocked && lockedlevel != null)
+        {
+            GameObject img = lockedlevel.transform.FindChild("Image").gameObject;
+            img.SetActive(false);
+        }
 
     }
 
@@ -142,13 +156,10 @@ public class UiManager : MonoBehaviour
 
             else
             {
-                // LoadScene takes effect next frame, so the Find below still searches the current
-                // scene.
                 SceneManager.LoadScene(nextLevel);
                
-                GameObject lockedlevel = GameObject.Find("Level2Button");
-                GameObject img = lockedlevel.transform.FindChild("Image").gameObject;
-                img.SetActive(false);
+                // Level2Button is not in this scene: the level list hides its lock when it starts.
+                level2Unlocked = true;
                 ShowAd();
                 }
         }
@@ -272,11 +283,11 @@ public class UiManager : MonoBehaviour
         GameObject img = lockedlevel.transform.FindChild("Image").gameObject;
 
         // A visible lock image on Level2Button means level 2 is locked. AllLevels is then loaded
-        // additively instead of level2.
+        // again instead of level2.
         if (img.activeSelf)
         {
             int scene = SceneManager.GetActiveScene().buildIndex;
-            SceneManager.LoadScene("AllLevels", LoadSceneMode.Additive);
+            SceneManager.LoadScene("AllLevels", LoadSceneMode.Single);
             Time.timeScale = 1;
         }
         else
@@ -315,8 +326,7 @@ public class UiManager : MonoBehaviour
 
 
         int scene = SceneManager.GetActiveScene().buildIndex;
-        // Additive mode keeps the current scene loaded under MenuScene.
-        SceneManager.LoadScene("MenuScene", LoadSceneMode.Additive);
+        SceneManager.LoadScene("MenuScene", LoadSceneMode.Single);
         Time.timeScale = 1;
 
     }
@@ -327,8 +337,7 @@ public class UiManager : MonoBehaviour
 
 
         int scene = SceneManager.GetActiveScene().buildIndex;
-        // Additive mode keeps the current scene loaded under level1.
-        SceneManager.LoadScene("level1", LoadSceneMode.Additive);
+        SceneManager.LoadScene("level1", LoadSceneMode.Single);
         Time.timeScale = 1;
 
 
@@ -340,8 +349,7 @@ public class UiManager : MonoBehaviour
         ShowAd();
 
         int scene = SceneManager.GetActiveScene().buildIndex;
-        // Additive mode keeps the current scene loaded under level2.
-        SceneManager.LoadScene("level2", LoadSceneMode.Additive);
+        SceneManager.LoadScene("level2", LoadSceneMode.Single);
         Time.timeScale = 1;
 
 

@@ -114,13 +114,11 @@ public class JobTests
     }
 
     [Fact]
-    public void LockedLevel2LoadsAllLevelsOverTheOpenOne()
+    public void LockedLevel2LoadsAllLevelsAgain()
     {
-        UiManager ui = Open("AllLevels");
-        ui.LoadLevel2();
-        Steps(1);
-        Assert.Contains("Scene loaded: AllLevels (Additive)", log.ToString());
-        Assert.Same(ui, Ui);
+        Open("AllLevels");
+        Press(() => Ui.LoadLevel2(), "AllLevels");
+        Assert.Equal(2, log.ToString().Split("Scene loaded: AllLevels (Single)").Length - 1);
     }
 
     [Fact]
@@ -225,16 +223,18 @@ public class JobTests
     {
         Open("level1");
         GameObject ball = Find("Ball");
-        GameObject lockImage = Child("Level2Button", "Image");
         for (int i = 0; i < 90; i++)
         {
             Engine.Contact(ball, Find("Candy" + i));
         }
         Assert.Equal((2, 180), (score.level, score.levelScore));
-        Assert.False(lockImage.activeSelf);
         Assert.Equal(1, Ads);
         Steps(1);
         Assert.Equal("Level1Complete", Active);
+        Steps(200);
+        Assert.Equal("AllLevels", Active);
+        Assert.False(Child("Level2Button", "Image").activeSelf);
+        Press(() => Ui.LoadLevel2(), "level2");
     }
 
     [Fact]
@@ -309,18 +309,16 @@ public class JobTests
         score.scores = 7;
         Open("GameOver");
         Assert.Equal("Score : 7", Find("FinalScore").GetComponent<Text>().text);
-        Ui.Replay();
-        Ui.Replay2();
-        Ui.Home();
-        Steps(1);
-        Assert.Equal(1, Ads);
-        foreach (string scene in new[] { "level1", "level2", "MenuScene" })
-        {
-            Assert.Contains("Scene loaded: " + scene + " (Additive)", log.ToString());
-        }
         Find("GameOverController").GetComponent<GameOverController>().LoadScene("Help");
         Steps(1);
         Assert.Equal("Help", Active);
+        Open("GameOver");
+        Press(() => Ui.Replay(), "level1");
+        Press(() => Ui.Home(), "MenuScene");
+        Open("GameOverLevel2");
+        Press(() => Ui.Replay2(), "level2");
+        Assert.Equal(1, Ads);
+        Assert.DoesNotContain("(Additive)", log.ToString());
     }
 
     [Fact]
@@ -370,6 +368,9 @@ public class JobTests
         Assert.Equal("Splash", Active);
         Steps(15);
         Assert.Equal("MenuScene", Active);
+        Ui.Setting();
+        Steps(120);
+        Assert.True(Child("Canvas", "OptionPanel").activeSelf);
     }
 
     [Fact]
