@@ -16,7 +16,6 @@ public class BackFromAllLevels : MonoBehaviour
         // carries into the menu.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("MenuScene");
             Time.timeScale = 1;
         }

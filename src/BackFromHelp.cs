@@ -17,7 +17,6 @@ public class BackFromHelp : MonoBehaviour
         // carries into the menu.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("MenuScene");
             Time.timeScale = 1;
         }

@@ -15,7 +15,6 @@ public class BackFromLvl1Com : MonoBehaviour
         // The back button returns to the level list rather than the main menu.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("AllLevels");
             Time.timeScale = 1;
         }
@@ -31,7 +30,6 @@ public class BackFromLvl1Com : MonoBehaviour
     IEnumerator WaitForIt(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("AllLevels");
         Time.timeScale = 1;
     }

@@ -16,7 +16,6 @@ public class BackFromLvl2Com : MonoBehaviour
         // The back button returns to the level list rather than the main menu.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("AllLevels");
             Time.timeScale = 1;
         }
@@ -32,7 +31,6 @@ public class BackFromLvl2Com : MonoBehaviour
     IEnumerator WaitForIt(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("AllLevels");
         Time.timeScale = 1;
     }

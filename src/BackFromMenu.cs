@@ -33,7 +33,6 @@ public class BackFromMenu : MonoBehaviour
     System.Collections.IEnumerator WaitForIt(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("MenuScene");
         Time.timeScale = 1;
     }

@@ -191,7 +191,6 @@ public class UiManager : MonoBehaviour
     public void Menu()
     {
 
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("MenuScene", LoadSceneMode.Single);
         Time.timeScale = 1;
 
@@ -237,14 +236,12 @@ public class UiManager : MonoBehaviour
     {
 
         ShowAd();
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("About", LoadSceneMode.Single);
         Time.timeScale = 1;
 
     }
     public void Play()
     {
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("AllLevels", LoadSceneMode.Single);
         Time.timeScale = 1;
     }
@@ -254,7 +251,6 @@ public class UiManager : MonoBehaviour
 
         ShowAd();
 
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("Help", LoadSceneMode.Single);
         Time.timeScale = 1;
 
@@ -267,7 +263,6 @@ public class UiManager : MonoBehaviour
     public void LoadLevel1()
     {
         ShowAd();
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("level1", LoadSceneMode.Single);
         Time.timeScale = 1;
 
@@ -286,13 +281,11 @@ public class UiManager : MonoBehaviour
         // again instead of level2.
         if (img.activeSelf)
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("AllLevels", LoadSceneMode.Single);
             Time.timeScale = 1;
         }
         else
         {
-            int scene = SceneManager.GetActiveScene().buildIndex;
             SceneManager.LoadScene("level2", LoadSceneMode.Single);
             Time.timeScale = 1;
 
@@ -325,7 +318,6 @@ public class UiManager : MonoBehaviour
 
 
 
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("MenuScene", LoadSceneMode.Single);
         Time.timeScale = 1;
 
@@ -336,7 +328,6 @@ public class UiManager : MonoBehaviour
     {
 
 
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("level1", LoadSceneMode.Single);
         Time.timeScale = 1;
 
@@ -348,7 +339,6 @@ public class UiManager : MonoBehaviour
 
         ShowAd();
 
-        int scene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene("level2", LoadSceneMode.Single);
         Time.timeScale = 1;
 

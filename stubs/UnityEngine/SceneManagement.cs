@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
@@ -35,13 +34,12 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
-            int buildIndex = Array.IndexOf(scenesInBuild, sceneName);
-            if (buildIndex < 0)
+            if (Array.IndexOf(scenesInBuild, sceneName) < 0)
             {
                 Debug.LogError("Scene '" + sceneName + "' is not in the build.");
                 return;
             }
-            requested.Add((new Scene { name = sceneName, buildIndex = buildIndex }, mode));
+            requested.Add((new Scene { name = sceneName }, mode));
         }
 
         internal static void LoadRequested()
