@@ -7,7 +7,7 @@ public class BallScript : MonoBehaviour
     public Rigidbody2D rb;
     public UiManager ui;
     bool gameStarted;
-    public GameObject gameOver2;
+    public GameObject startButton;
     public paddleScript ps;
     public GameObject paddle;
     public CircleCollider2D cl;
@@ -19,7 +19,7 @@ public class BallScript : MonoBehaviour
     {
         // Found by name. Transform.Find also reaches StartButton while it is inactive.
         GameObject canvas = GameObject.Find("Canvas");
-        gameOver2 = canvas.transform.FindChild("StartButton").gameObject;
+        startButton = canvas.transform.FindChild("StartButton").gameObject;
 
     }
 
@@ -30,7 +30,7 @@ public class BallScript : MonoBehaviour
 
         // Launches once, when StartButton is hidden. Detaching from the paddle and clearing
         // isKinematic hands the ball to physics.
-        if (gameStarted == false && !gameOver2.activeSelf)
+        if (gameStarted == false && !startButton.activeSelf)
         {
             transform.SetParent(null);
             rb.isKinematic = false;
@@ -87,7 +87,7 @@ public class BallScript : MonoBehaviour
     public void ControlTheBall()
     {
        
-            gameOver2.SetActive(false);
+            startButton.SetActive(false);
         
 
     }
