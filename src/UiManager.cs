@@ -56,10 +56,10 @@ public class UiManager : MonoBehaviour
         gameOver = false;
 
         // Level2Button is in the level list only, which hides its lock once a level is complete.
-        GameObject lockedlevel = GameObject.Find("Level2Button");
-        if (level2Unlocked && lockedlevel != null)
+        GameObject level2Button = GameObject.Find("Level2Button");
+        if (level2Unlocked && level2Button != null)
         {
-            GameObject img = lockedlevel.transform.FindChild("Image").gameObject;
+            GameObject img = level2Button.transform.FindChild("Image").gameObject;
             img.SetActive(false);
         }
 
@@ -209,8 +209,8 @@ public class UiManager : MonoBehaviour
         ShowAd();
 
             GameObject canvas = GameObject.Find("Canvas");
-            GameObject bv = canvas.transform.FindChild("OptionPanel").gameObject;
-            bv.SetActive(false);
+            GameObject optionPanel = canvas.transform.FindChild("OptionPanel").gameObject;
+            optionPanel.SetActive(false);
         
 
         
@@ -225,8 +225,8 @@ public class UiManager : MonoBehaviour
         // OptionPanel is reached through Transform.Find because GameObject.Find skips inactive
         // objects.
         GameObject canvas = GameObject.Find("Canvas");
-        GameObject bv = canvas.transform.FindChild("OptionPanel").gameObject;
-        bv.SetActive(true);
+        GameObject optionPanel = canvas.transform.FindChild("OptionPanel").gameObject;
+        optionPanel.SetActive(true);
 
 
 
@@ -274,8 +274,8 @@ public class UiManager : MonoBehaviour
 
     public void LoadLevel2()
     {
-      GameObject lockedlevel = GameObject.Find("Level2Button");
-        GameObject img = lockedlevel.transform.FindChild("Image").gameObject;
+      GameObject level2Button = GameObject.Find("Level2Button");
+        GameObject img = level2Button.transform.FindChild("Image").gameObject;
 
         // A visible lock image on Level2Button means level 2 is locked. AllLevels is then loaded
         // again instead of level2.

@@ -47,18 +47,18 @@ public class paddleScript : MonoBehaviour
             {
                 // deltaPosition is the finger's movement since the last frame, so a resting finger
                 // stops the paddle.
-                float touchPos = Input.touches[0].deltaPosition.x;
+                float touchDeltaX = Input.touches[0].deltaPosition.x;
 
-                if (touchPos < 0)
+                if (touchDeltaX < 0)
                 {
                     MoveLeft();
                 }
-                if (touchPos > 0)
+                if (touchDeltaX > 0)
                 {
                     MoveRight();
                 }
 
-                if (touchPos == 0)
+                if (touchDeltaX == 0)
                 {
                     Stop();
                 }
